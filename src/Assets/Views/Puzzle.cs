@@ -269,8 +269,54 @@ namespace Assets.Views
 
         private void OnLoadCircuit(LoadCircuitMessage message)
         {
+            // Each transmitter sends its colour along its rotation. The run succeeds when every
+            // receiver is reached in its own colour.
+            var left = new HashSet<Tuple<SlotPosition, int>>();
+            var reached = new HashSet<Slot>();
             foreach(var slotItem in message.Items)
             {
+                if (slotItem.Slot.Type == SlotPart.Transmitter)
+                    Trace(message.Items, slotItem, slotItem.Slot.Color, slotItem.Slot.Rotation, left, reached);
+            }
+            EventAggregator.Publish("CircuitComplete", new CircuitCompleteMessage
+            {
+                Successed = message.Items.All(x => x.Slot.Type != SlotPart.Receiver || reached.Contains(x.Slot))
+            });
+        }
+
+        /// <summary>
+        /// Sends a signal from a part along a heading in degrees (0 is +x, 90 is +y) to the nearest
+        /// part ahead on that line. A part left twice in the same heading would loop, so the signal
+        /// ends there.
+        /// </summary>
+        private void Trace(IList<SlotPosition> items, SlotPosition from, string color, int heading, HashSet<Tuple<SlotPosition, int>> left, HashSet<Slot> reached)
+        {
+            heading %= 360;
+            if (!left.Add(Tuple.Create(from, heading)))
+                return;
+            double dx = Math.Cos(heading * Math.PI / 180), dy = Math.Sin(heading * Math.PI / 180);
+            var next = items
+                .Select(x => new { Part = x, Ahead = (x.Postion.x - from.Postion.x) * dx + (x.Postion.y - from.Postion.y) * dy,
+                    Aside = (x.Postion.y - from.Postion.y) * dx - (x.Postion.x - from.Postion.x) * dy })
+                .Where(x => x.Ahead > 0.01 && Math.Abs(x.Aside) < 0.01)
+                .OrderBy(x => x.Ahead)
+                .Select(x => x.Part)
+                .FirstOrDefault();
+            if (next == null)
+                return;
+            switch (next.Slot.Type)
+            {
+                case SlotPart.Changer:
+                    Trace(items, next, next.Slot.Color, next.Slot.Rotation, left, reached);
+                    break;
+                case SlotPart.Splitter:
+                    for (int way = 0; way < next.Slot.Way; way++)
+                        Trace(items, next, color, next.Slot.Rotation + 90 * way, left, reached);
+                    break;
+                case SlotPart.Receiver:
+                    if (next.Slot.Color == color)
+                        reached.Add(next.Slot);
+                    break;
             }
         }
 
