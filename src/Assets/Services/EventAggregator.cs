@@ -23,7 +23,7 @@ namespace Assets.Services
             List<KeyValuePair<object, Delegate>> subscribed;
             if (!handlers.TryGetValue(key, out subscribed))
                 return;
-            subscribed.RemoveAll(s => s.Key is UnityEngine.Object && (UnityEngine.Object)s.Key == null);
+            subscribed.RemoveAll(s => s.Key is UnityEngine.Object unityObject && unityObject == null);
             foreach (var subscription in subscribed)
                 ((Action<T>)subscription.Value)(message);
         }

@@ -294,7 +294,7 @@ namespace Assets.Views
             heading %= 360;
             if (!left.Add(Tuple.Create(from, heading)))
                 return;
-            double dx = Math.Cos(heading * Math.PI / 180), dy = Math.Sin(heading * Math.PI / 180);
+            double radians = heading * Math.PI / 180, dx = Math.Cos(radians), dy = Math.Sin(radians);
             var next = items
                 .Select(x => new { Part = x, Ahead = (x.Postion.x - from.Postion.x) * dx + (x.Postion.y - from.Postion.y) * dy,
                     Aside = (x.Postion.y - from.Postion.y) * dx - (x.Postion.x - from.Postion.x) * dy })
