@@ -117,10 +117,10 @@ static class Program
         Input.axes["Horizontal"] = 1;
         Input.buttonsHeld.Add("Fire1");
         Input.mousePosition = new Vector3(5, 2, 0);
+        Time.deltaTime = 0.1f;
         for (int frame = 0; frame < 5; frame++)
         {
-            Time.time += 0.1f;
-            Time.deltaTime = 0.1f;
+            Time.time += Time.deltaTime;
             if (frame == 0)
                 Press("Jump", spineboy);
             else
@@ -128,7 +128,8 @@ static class Program
             Call("LateUpdate", follow);
         }
         Console.WriteLine("Spineboy: " + model.state + (model.facingLeft ? " facing left" : " facing right") + ", shots fired " + model.shotsFired);
-        Console.WriteLine("Camera at " + follow.transform.position + ", crosshair bone at (" + spineboy.Skeleton.FindBone("crosshair").X + ", " + spineboy.Skeleton.FindBone("crosshair").Y + ")");
+        var bone = spineboy.Skeleton.FindBone("crosshair");
+        Console.WriteLine("Camera at " + follow.transform.position + ", crosshair bone at (" + bone.X + ", " + bone.Y + ")");
 
         Input.keysHeld.Add(KeyCode.Escape);
         Call("Update", manager);
