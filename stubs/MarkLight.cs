@@ -25,8 +25,15 @@ namespace MarkLight
 
     public class ObservableList<T> : List<T>
     {
-        // Items are presented by reference here, so a changed item needs no redraw.
-        public void ItemModified(T item, string fieldPath) { }
+        // Items are presented by reference here; a bound list item redraws a field only when
+        // its change is reported, which ItemChanged passes on.
+        public event Action<T, string> ItemChanged;
+
+        public void ItemModified(T item, string fieldPath)
+        {
+            if (ItemChanged != null)
+                ItemChanged(item, fieldPath);
+        }
     }
 
     public class _int

@@ -36,6 +36,10 @@ public class PuzzleTests
         Assert.Equal(new[] { 1, 0, 0, 0, 1 }, Stock(puzzle));
         Assert.Equal("CB-0", puzzle.Slots[0].Text);
         Assert.Equal("3SPTB-90", puzzle.Slots[5].Text);
+        var reported = new System.Collections.Generic.List<string>();
+        puzzle.Slots.ItemChanged += (slot, field) => reported.Add(field);
+        puzzle.gameObject.SendMessage("Rotate");
+        Assert.Equal(new[] { "Rotation", "Text", "Sprite" }, reported);
 
         Host.Select(puzzle, 5);
         puzzle.gameObject.SendMessage("Remove");

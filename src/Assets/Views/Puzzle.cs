@@ -160,6 +160,7 @@ namespace Assets.Views
                 Slots.ItemModified(_slot, "Type");
                 Slots.ItemModified(_slot, "Text");
                 Slots.ItemModified(_slot, "Color");
+                Slots.ItemModified(_slot, "Rotation");
                 Slots.ItemModified(_slot, "Sprite");
             }
         }
@@ -345,6 +346,7 @@ namespace Assets.Views
                 _slot.Text = _slot.ResolveName();
                 Slots.ItemModified(_slot, "Rotation");
                 Slots.ItemModified(_slot, "Text");
+                Slots.ItemModified(_slot, "Sprite");
             }
         }
 
