@@ -58,8 +58,7 @@ public class GameManager : MonoBehaviour
         lastID = id;
     }
     public int TheLastID(){
-        int id = lastID;
-        return id;
+        return lastID;
     }
     public void ClearID(){
         lastID= -1;

@@ -340,7 +340,7 @@ namespace Assets.Views
             {
                 // Steps in 45 degree increments and wraps at 360. For example, 315 goes to 360,
                 // which becomes 0, giving eight orientations.
-                _slot.Rotation = _slot.Rotation += 45;
+                _slot.Rotation += 45;
                 _slot.Rotation = _slot.Rotation >= 360 ? 0 : _slot.Rotation;
                 _slot.Sprite = "Assets/C-" + _slot.Rotation ;
                 _slot.Text = _slot.ResolveName();
