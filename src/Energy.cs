@@ -14,10 +14,10 @@ public class Energy : MonoBehaviour {
 	public Type type;
 	Rigidbody2D ridge;
 
-    public Energy(Energy tmp)
+    public Energy(Energy other)
     {
-        this.type = tmp.type;
-        this.power = tmp.power;
+        this.type = other.type;
+        this.power = other.power;
     }
 
     /// <summary>
@@ -60,8 +60,8 @@ public class Energy : MonoBehaviour {
 	void setMaterial(Color color){
 		gameObject.GetComponent<SpriteRenderer>().color = color;
 	}
-	public void setId(int thing){
-		id = thing;
+	public void setId(int idChng){
+		id = idChng;
 	}
 	public Type getType(){
 		return type;
