@@ -1,8 +1,6 @@
 using UnityEngine;
 
 namespace Spine.Unity.Examples {
-	using UnityEngine;
-
 	#pragma warning disable 0219
 
 	public class SpineboyTargetController : MonoBehaviour {
